@@ -56,6 +56,8 @@ public static class SceneBuilder
         MakeButton("PrefsButton", theCanvas.transform, 2.5f, -0.5f, theController.CommandPrefs);
         MakeButton("HelpButton", theCanvas.transform, 3.5f, -0.5f, theController.CommandHelp);
         MakeButton("StartButton", theCanvas.transform, 4.5f, -0.5f, theController.CommandStart);
+        // The console buttons turn on at the end of the opening.
+        foreach (Button theButton in theCanvas.GetComponentsInChildren<Button>()) theButton.interactable = false;
         Set(theScore, "itsScoreLabel", MakeImage("ScoreLabel", theCanvas.transform, -17.5f, 11.5f, false));
         Set(theScore, "itsPenaltyLabel", MakeImage("PenaltyLabel", theCanvas.transform, -11.75f, 11.5f, false));
         Set(theScore, "itsRecordLabel", MakeImage("RecordLabel", theCanvas.transform, -5.5f, 11.5f, false));
