@@ -109,7 +109,7 @@ public class BehaviourBarbarian : MonoBehaviour
 			itsSlowdownTime = Time.time + 10f;
 			// Scores only on the second hit while incoming, scaled by the hit distance. Example:
 			// distance 0.5 gives 32 points. Later hits before it turns back score nothing more.
-			if (2 <= ++itsDamage)
+			if (++itsDamage == 2)
 			{
 				itsMotor.AddScore(Mathf.RoundToInt(64f * theDistance));
 				itsGoawayFlag = true;
