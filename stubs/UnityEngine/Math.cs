@@ -12,7 +12,6 @@ namespace UnityEngine
         public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
         public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
         public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0f);
-        public override string ToString() => $"({x:F2}, {y:F2})";
     }
 
     public struct Vector3
@@ -20,7 +19,6 @@ namespace UnityEngine
         public float x, y, z;
 
         public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-        public Vector3(float x, float y) : this(x, y, 0f) { }
 
         public static Vector3 zero => new Vector3(0f, 0f, 0f);
         public static Vector3 left => new Vector3(-1f, 0f, 0f);
@@ -45,8 +43,6 @@ namespace UnityEngine
             if (theDenominator < 1e-15f) return 0f;
             return (float)(Math.Acos(Mathf.Clamp(Dot(from, to) / theDenominator, -1f, 1f)) * 180.0 / Math.PI);
         }
-
-        public override string ToString() => $"({x:F2}, {y:F2}, {z:F2})";
     }
 
     public struct Vector4
@@ -124,7 +120,6 @@ namespace UnityEngine
         public float r, g, b, a;
 
         public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
-        public Color(float r, float g, float b) : this(r, g, b, 1f) { }
 
         public static Color white => new Color(1f, 1f, 1f, 1f);
         public static Color black => new Color(0f, 0f, 0f, 1f);
@@ -173,9 +168,7 @@ namespace UnityEngine
 
     public static class Random
     {
-        private static System.Random itsRandom = new System.Random();
-
-        public static void InitState(int seed) { itsRandom = new System.Random(seed); }
+        private static readonly System.Random itsRandom = new System.Random();
 
         /// <summary>A float from min to max, both included.</summary>
         public static float Range(float min, float max) => min + (float)itsRandom.NextDouble() * (max - min);

@@ -193,10 +193,6 @@ namespace UnityEngine
 
         public Transform root => itsParent == null ? this : itsParent.root;
 
-        public int childCount => itsChildren.Count;
-
-        public Transform GetChild(int index) => itsChildren[index];
-
         public void SetParent(Transform theParent, bool worldPositionStays = true)
         {
             Vector3 thePosition = position;
