@@ -53,6 +53,7 @@ public class AlphaTextureUtil {
         }
         else {
 
+            Object.Destroy(theReturnTexture);
             theReturnTexture = null;
         }
 

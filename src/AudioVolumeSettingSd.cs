@@ -106,6 +106,13 @@ public class AudioVolumeSettingSd : MonoBehaviour
         // Volume is saved only after release and settling, not on every slider step.
         yield return new WaitForSeconds(0.1f);
 
+        // A slider move during the settle wait found this sequence still on, so it goes on easing.
+        if (itsTargetPosition != itsCurrentPosition) {
+
+            StartCoroutine("AudioTestSequence");
+            yield break;
+        }
+
         itsAudioVolumeManager.SavePrefs();
         isAudioTestOn = false;
         itsLoopAudio.StopAudio(0.5f);

@@ -304,10 +304,11 @@ public class GlobalFader : MonoBehaviour {
         itsDefaultColor = theColor;
         itsDefaultColorFlag = true;
 
-        // Before the opening sequence runs, the covering image takes the new colour at once.
+        // Before the opening sequence runs, the covering image takes the new colour at once,
+        // still opaque as in Awake.
         if ((itsPhase <= enumFaderPhase.DELAY) && itsInstance) {
 
-            itsInstance.itsImage.color = itsDefaultColor;
+            itsInstance.itsImage.color = new Color(theColor.r, theColor.g, theColor.b, 1.0f);
         }
     }
 

@@ -9,6 +9,8 @@ public class StoryAction : MonoBehaviour
 {
     public Texture2D itsAlphaTexture;
     private SpriteRenderer itsRenderer;
+    private Texture2D itsTexture;
+    private Sprite itsSprite;
 
     private void Awake() {
 
@@ -27,6 +29,9 @@ public class StoryAction : MonoBehaviour
         // A new texture is built on every open; at scale 64 the 1024x256 rect is 16 by 4 world
         // units.
         Texture2D theTexture = AlphaTextureUtil.MakeWhiteTexture(itsAlphaTexture);
+        // The texture and sprite of an earlier open are released; the last ones go with the object.
+        ReleaseSprite();
+        itsTexture = theTexture;
         Vector2 thePivot = new Vector2(0.5f, 0.5f);
         float theScale = 64.0f;
         SpriteMeshType theType = SpriteMeshType.FullRect;
@@ -39,7 +44,7 @@ public class StoryAction : MonoBehaviour
         yield return new WaitForSeconds(0.5f);
 
         // The rect assumes the alpha texture is at least 1024x256.
-        itsRenderer.sprite = Sprite.Create(theTexture, new Rect(0, 0, 1024, 256), thePivot, theScale, 0, theType);
+        itsRenderer.sprite = itsSprite = Sprite.Create(theTexture, new Rect(0, 0, 1024, 256), thePivot, theScale, 0, theType);
 
         theColor.a = theAlpha;
         itsRenderer.color = theColor;
@@ -98,5 +103,17 @@ public class StoryAction : MonoBehaviour
 
         // The whole object is destroyed, so the story cannot be opened again.
         Destroy(gameObject);
+    }
+    //============================================================
+    //============================================================
+    private void OnDestroy() {
+
+        ReleaseSprite();
+    }
+
+    private void ReleaseSprite() {
+
+        if (itsSprite) { Destroy(itsSprite); }
+        if (itsTexture) { Destroy(itsTexture); }
     }
 }

@@ -187,13 +187,24 @@ public class JobTests
         Play.Wait(1f);
         Assert.Equal(500, PlayerPrefs.GetInt("AudioVolume", -1));
         Assert.Equal(1, Play.Count("sound VolumeTest stopped"));
+
+        // A move within the settle wait after a release is still applied and saved.
+        Play.Do("slide AudioVolumeSlider 200");
+        Play.Wait(0.5f);
+        Play.Do("release");
+        Play.Wait(0.05f);
+        Play.Do("slide AudioVolumeSlider 300");
+        Play.Do("release");
+        Play.Wait(1f);
+        Assert.Equal(300, PlayerPrefs.GetInt("AudioVolume", -1));
+        Assert.Equal(0.030f, AudioListener.volume, 3);
         Play.Do("click CloseButton");
         Assert.False(Play.Find("PrefsPanel").activeSelf);
         Assert.True(Home());
 
         Play.Begin(theFolder);
         Play.Wait(0.1f);
-        Assert.Equal(0.0903f, AudioListener.volume, 3);
+        Assert.Equal(0.030f, AudioListener.volume, 3);
     }
 
     [Fact]
