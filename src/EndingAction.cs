@@ -5,33 +5,33 @@ public class EndingAction : MonoBehaviour {
 
     private IEnumerator Start() {
 
-        SpriteRenderer      itsRenderer = GetComponent<SpriteRenderer>();
+        SpriteRenderer      theRenderer = GetComponent<SpriteRenderer>();
 
-        float       itsStartTime = Time.time;
+        float       theStartTime = Time.time;
 
-        float       itsValue = 0f;
-        Color       itsColor = Color.white;
+        float       theValue = 0f;
+        Color       theColor = Color.white;
 
-        itsColor.a = itsValue;
+        theColor.a = theValue;
 
         // The alpha follows a sine over two seconds: it fades in for one second and out for one,
         // and the object is destroyed once the value turns negative.
-        while ( 0f <= itsValue ) {
+        while ( 0f <= theValue ) {
 
             yield return null;
             
-            itsValue = Mathf.Sin( ( Time.time - itsStartTime ) * 0.5f * Mathf.PI );
+            theValue = Mathf.Sin( ( Time.time - theStartTime ) * 0.5f * Mathf.PI );
 
-            if ( 0f <= itsValue ) {
+            if ( 0f <= theValue ) {
 
-                itsColor.a = itsValue;
+                theColor.a = theValue;
             }
             else {
 
-                itsColor.a = 0f;
+                theColor.a = 0f;
             }
 
-            itsRenderer.color = itsColor;
+            theRenderer.color = theColor;
         }
 
         Destroy( gameObject );

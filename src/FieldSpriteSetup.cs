@@ -8,51 +8,51 @@ public class FieldSpriteSetup : MonoBehaviour {
 
     private void Start() {
 
-        Transform       itsObject;
+        Transform       theObject;
         
-        Sprite          itsSprite;
+        Sprite          theSprite;
 
 
-        itsObject = transform;
+        theObject = transform;
 
         //==============================
         // Field
         //==============================
-        itsObject.Find( "AimPlane" ).Find( "SubGuide" ).GetComponent<SpriteRenderer>().sprite = GameSpriteProvider.GetPowerSub();
+        theObject.Find( "AimPlane" ).Find( "SubGuide" ).GetComponent<SpriteRenderer>().sprite = GameSpriteProvider.GetPowerSub();
 
-        itsSprite = GameSpriteProvider.GetTree();
+        theSprite = GameSpriteProvider.GetTree();
         
-        itsObject.Find( "Tree1" ).GetComponent<SpriteRenderer>().sprite = itsSprite;
+        theObject.Find( "Tree1" ).GetComponent<SpriteRenderer>().sprite = theSprite;
 
-        itsObject.Find( "Tree2" ).GetComponent<SpriteRenderer>().sprite = itsSprite;
+        theObject.Find( "Tree2" ).GetComponent<SpriteRenderer>().sprite = theSprite;
 
-        itsSprite = GameSpriteProvider.GetBush();
+        theSprite = GameSpriteProvider.GetBush();
         
-        itsObject.Find( "Bush1" ).GetComponent<SpriteRenderer>().sprite = itsSprite;
+        theObject.Find( "Bush1" ).GetComponent<SpriteRenderer>().sprite = theSprite;
 
-        itsObject.Find( "Bush2" ).GetComponent<SpriteRenderer>().sprite = itsSprite;
+        theObject.Find( "Bush2" ).GetComponent<SpriteRenderer>().sprite = theSprite;
 
-        itsObject.Find( "Bush3" ).GetComponent<SpriteRenderer>().sprite = itsSprite;
+        theObject.Find( "Bush3" ).GetComponent<SpriteRenderer>().sprite = theSprite;
 
-        itsObject.Find( "Bush4" ).GetComponent<SpriteRenderer>().sprite = itsSprite;
+        theObject.Find( "Bush4" ).GetComponent<SpriteRenderer>().sprite = theSprite;
 
-        itsObject.Find( "Bush5" ).GetComponent<SpriteRenderer>().sprite = itsSprite;
+        theObject.Find( "Bush5" ).GetComponent<SpriteRenderer>().sprite = theSprite;
 
-        itsObject.Find( "Bush6" ).GetComponent<SpriteRenderer>().sprite = itsSprite;
+        theObject.Find( "Bush6" ).GetComponent<SpriteRenderer>().sprite = theSprite;
 
-        itsSprite = GameSpriteProvider.GetFlower();
+        theSprite = GameSpriteProvider.GetFlower();
         
-        itsObject.Find( "Flower1" ).GetComponent<SpriteRenderer>().sprite = itsSprite;
+        theObject.Find( "Flower1" ).GetComponent<SpriteRenderer>().sprite = theSprite;
         
-        itsObject.Find( "Flower2" ).GetComponent<SpriteRenderer>().sprite = itsSprite;
+        theObject.Find( "Flower2" ).GetComponent<SpriteRenderer>().sprite = theSprite;
         
-        itsObject.Find( "Fort" ).GetComponent<SpriteRenderer>().sprite = GameSpriteProvider.GetFort();
+        theObject.Find( "Fort" ).GetComponent<SpriteRenderer>().sprite = GameSpriteProvider.GetFort();
 
-        SpriteRenderer      itsRenderer = itsObject.Find( "Ground" ).GetComponent<SpriteRenderer>();
-        itsRenderer.sprite = GameSpriteProvider.GetGround();
+        SpriteRenderer      theRenderer = theObject.Find( "Ground" ).GetComponent<SpriteRenderer>();
+        theRenderer.sprite = GameSpriteProvider.GetGround();
         // The ground is drawn 20 units wide using the sprite's border; this needs the renderer to
         // be in sliced or tiled mode.
-        itsRenderer.size = new Vector2( 20f, 1f );
+        theRenderer.size = new Vector2( 20f, 1f );
 
         Destroy( this );
     }

@@ -52,91 +52,91 @@ public class GameSpriteProvider : MonoBehaviour {
     //==============================
     private void Awake() {
 
-        int         itsSpriteIndex;
+        int         theSpriteIndex;
         
-        Vector2     itsPivot2 = new Vector2( 0.5f, 0.5f );
-        Vector4     itsBorder;
+        Vector2     thePivot = new Vector2( 0.5f, 0.5f );
+        Vector4     theBorder;
 
-        float       itsPixelsPerUnit;
+        float       thePixelsPerUnit;
 
-        SpriteMeshType       itsSpriteMeshType;
+        SpriteMeshType       theSpriteMeshType;
 
-        itsBorder = new Vector4( 12f, 12f, 12f, 12f );
+        theBorder = new Vector4( 12f, 12f, 12f, 12f );
 
-        itsPixelsPerUnit = 64f;
+        thePixelsPerUnit = 64f;
 
-        itsSpriteMeshType = SpriteMeshType.FullRect;
+        theSpriteMeshType = SpriteMeshType.FullRect;
 
         //==============================
         // Create Sprite
         //==============================
-        itsTreeSprite = Sprite.Create( itsBaseTexture, new Rect( 502f, 52f, 96f, 96f ), itsPivot2, itsPixelsPerUnit, 0, itsSpriteMeshType );
+        itsTreeSprite = Sprite.Create( itsBaseTexture, new Rect( 502f, 52f, 96f, 96f ), thePivot, thePixelsPerUnit, 0, theSpriteMeshType );
 
-        itsBushSprite = Sprite.Create( itsBaseTexture, new Rect( 672f, 184f, 36f, 20f ), itsPivot2, itsPixelsPerUnit, 0, itsSpriteMeshType );
+        itsBushSprite = Sprite.Create( itsBaseTexture, new Rect( 672f, 184f, 36f, 20f ), thePivot, thePixelsPerUnit, 0, theSpriteMeshType );
 
-        itsFlowerSprite = Sprite.Create( itsBaseTexture, new Rect( 672f, 152f, 36f, 28f ), itsPivot2, itsPixelsPerUnit, 0, itsSpriteMeshType );
+        itsFlowerSprite = Sprite.Create( itsBaseTexture, new Rect( 672f, 152f, 36f, 28f ), thePivot, thePixelsPerUnit, 0, theSpriteMeshType );
 
-        itsFortSprite = Sprite.Create( itsBaseTexture, new Rect( 603f, 3f, 144f, 144f ), itsPivot2, itsPixelsPerUnit, 0, itsSpriteMeshType );
+        itsFortSprite = Sprite.Create( itsBaseTexture, new Rect( 603f, 3f, 144f, 144f ), thePivot, thePixelsPerUnit, 0, theSpriteMeshType );
 
         // Only the ground gets a 12 pixel border on each side, so it can be drawn tiled or sliced
         // at any width (see FieldSpriteSetup).
-        itsGroundSprite = Sprite.Create( itsBaseTexture, new Rect( 751f, 1f, 48f, 48f ), itsPivot2, itsPixelsPerUnit, 0, itsSpriteMeshType, itsBorder );
+        itsGroundSprite = Sprite.Create( itsBaseTexture, new Rect( 751f, 1f, 48f, 48f ), thePivot, thePixelsPerUnit, 0, theSpriteMeshType, theBorder );
 
-        for ( itsSpriteIndex = 0; itsSpriteIndex < 4; itsSpriteIndex++ ) {
+        for ( theSpriteIndex = 0; theSpriteIndex < 4; theSpriteIndex++ ) {
 
             // Frames sit 50 pixels apart, 48 wide plus a 2 pixel gap: frame 2 starts at x = 401 +
             // 100 = 501.
-            itsArcherSprite[ itsSpriteIndex ] = Sprite.Create( itsBaseTexture, new Rect( 401 + itsSpriteIndex * 50, 1, 48, 48 ), itsPivot2, itsPixelsPerUnit, 0, itsSpriteMeshType );
+            itsArcherSprite[ theSpriteIndex ] = Sprite.Create( itsBaseTexture, new Rect( 401 + theSpriteIndex * 50, 1, 48, 48 ), thePivot, thePixelsPerUnit, 0, theSpriteMeshType );
         }
 
-        itsArchGuideSprite = Sprite.Create( itsBaseTexture, new Rect( 401f, 51f, 98f, 248f ), itsPivot2, itsPixelsPerUnit, 0, itsSpriteMeshType );
+        itsArchGuideSprite = Sprite.Create( itsBaseTexture, new Rect( 401f, 51f, 98f, 248f ), thePivot, thePixelsPerUnit, 0, theSpriteMeshType );
         
-        itsArchAimSprite = Sprite.Create( itsBaseTexture, new Rect( 51f, 501f, 98f, 10f ), itsPivot2, itsPixelsPerUnit, 0, itsSpriteMeshType );
+        itsArchAimSprite = Sprite.Create( itsBaseTexture, new Rect( 51f, 501f, 98f, 10f ), thePivot, thePixelsPerUnit, 0, theSpriteMeshType );
 
-        itsPowerMeterSprite = Sprite.Create( itsBaseTexture, new Rect( 502f, 152f, 96f, 96f ), itsPivot2, itsPixelsPerUnit, 0, itsSpriteMeshType );
+        itsPowerMeterSprite = Sprite.Create( itsBaseTexture, new Rect( 502f, 152f, 96f, 96f ), thePivot, thePixelsPerUnit, 0, theSpriteMeshType );
 
-        itsPowerPointerSprite = Sprite.Create( itsBaseTexture, new Rect( 502f, 252f, 96f, 46f ), itsPivot2, itsPixelsPerUnit, 0, itsSpriteMeshType );
+        itsPowerPointerSprite = Sprite.Create( itsBaseTexture, new Rect( 502f, 252f, 96f, 46f ), thePivot, thePixelsPerUnit, 0, theSpriteMeshType );
 
-        itsPowerSubSprite = Sprite.Create( itsBaseTexture, new Rect( 603f, 153f, 64f, 64f ), itsPivot2, itsPixelsPerUnit, 0, itsSpriteMeshType );
+        itsPowerSubSprite = Sprite.Create( itsBaseTexture, new Rect( 603f, 153f, 64f, 64f ), thePivot, thePixelsPerUnit, 0, theSpriteMeshType );
 
         // 128 pixels per unit instead of 64, so the arrow is drawn at half the size of the other
         // sprites.
-        itsArrowSprite = Sprite.Create( itsBaseTexture, new Rect( 1f, 501f, 48f, 10f ), itsPivot2, 128f, 0, itsSpriteMeshType );
+        itsArrowSprite = Sprite.Create( itsBaseTexture, new Rect( 1f, 501f, 48f, 10f ), thePivot, 128f, 0, theSpriteMeshType );
 
-        for ( int itsTargetIndex = 0; itsTargetIndex < 10; itsTargetIndex++ ) {
+        for ( int theTargetIndex = 0; theTargetIndex < 10; theTargetIndex++ ) {
 
             // Each target has 8 frames in a row, with rows 50 pixels apart; target 3 frame 5 is at
             // (251, 151).
-            itsTargetSprite[ itsTargetIndex ] = new Sprite[ 8 ];
+            itsTargetSprite[ theTargetIndex ] = new Sprite[ 8 ];
 
-            for ( itsSpriteIndex = 0; itsSpriteIndex < 8; itsSpriteIndex++ ) {
+            for ( theSpriteIndex = 0; theSpriteIndex < 8; theSpriteIndex++ ) {
 
-                itsTargetSprite[ itsTargetIndex ][ itsSpriteIndex ] = Sprite.Create( itsBaseTexture, new Rect( 1 + itsSpriteIndex * 50, 1 + itsTargetIndex * 50, 48, 48 ), itsPivot2, itsPixelsPerUnit, 0, itsSpriteMeshType );
+                itsTargetSprite[ theTargetIndex ][ theSpriteIndex ] = Sprite.Create( itsBaseTexture, new Rect( 1 + theSpriteIndex * 50, 1 + theTargetIndex * 50, 48, 48 ), thePivot, thePixelsPerUnit, 0, theSpriteMeshType );
             }
         }
 
-        itsStartEndSprite[ 0 ] = Sprite.Create( itsBaseTexture, new Rect( 402f, 402f, 296f, 96f ), itsPivot2, itsPixelsPerUnit, 0, itsSpriteMeshType );
+        itsStartEndSprite[ 0 ] = Sprite.Create( itsBaseTexture, new Rect( 402f, 402f, 296f, 96f ), thePivot, thePixelsPerUnit, 0, theSpriteMeshType );
 
-        itsStartEndSprite[ 1 ] = Sprite.Create( itsBaseTexture, new Rect( 402f, 302f, 296f, 96f ), itsPivot2, itsPixelsPerUnit, 0, itsSpriteMeshType );
+        itsStartEndSprite[ 1 ] = Sprite.Create( itsBaseTexture, new Rect( 402f, 302f, 296f, 96f ), thePivot, thePixelsPerUnit, 0, theSpriteMeshType );
 
-        itsScoreLabelSprite[ 0 ] = Sprite.Create( itsBaseTexture, new Rect( 702f, 402f, 96f, 36f ), itsPivot2, itsPixelsPerUnit, 0, itsSpriteMeshType );
+        itsScoreLabelSprite[ 0 ] = Sprite.Create( itsBaseTexture, new Rect( 702f, 402f, 96f, 36f ), thePivot, thePixelsPerUnit, 0, theSpriteMeshType );
 
-        itsScoreLabelSprite[ 1 ] = Sprite.Create( itsBaseTexture, new Rect( 802f, 402f, 96f, 36f ), itsPivot2, itsPixelsPerUnit, 0, itsSpriteMeshType );
+        itsScoreLabelSprite[ 1 ] = Sprite.Create( itsBaseTexture, new Rect( 802f, 402f, 96f, 36f ), thePivot, thePixelsPerUnit, 0, theSpriteMeshType );
 
-        for ( itsSpriteIndex = 0; itsSpriteIndex < 12; itsSpriteIndex++ ) {
+        for ( theSpriteIndex = 0; theSpriteIndex < 12; theSpriteIndex++ ) {
 
             // Twelve cells 25 pixels apart, 24 wide: cell 11 starts at x = 701 + 275 = 976.
-            itsScoreDigitSprite[ itsSpriteIndex ] = Sprite.Create( itsBaseTexture, new Rect( 701 + itsSpriteIndex * 25, 452, 24, 36 ), itsPivot2, itsPixelsPerUnit, 0, itsSpriteMeshType );
+            itsScoreDigitSprite[ theSpriteIndex ] = Sprite.Create( itsBaseTexture, new Rect( 701 + theSpriteIndex * 25, 452, 24, 36 ), thePivot, thePixelsPerUnit, 0, theSpriteMeshType );
         }
 
-        for ( itsSpriteIndex = 0; itsSpriteIndex < 4; itsSpriteIndex++ ) {
+        for ( theSpriteIndex = 0; theSpriteIndex < 4; theSpriteIndex++ ) {
 
-            for ( int itsTargetIndex = 0; itsTargetIndex < 4; itsTargetIndex++ ) {
+            for ( int theRow = 0; theRow < 4; theRow++ ) {
 
-                int     itsIndex = itsSpriteIndex * 4 + itsTargetIndex;
+                int     theIndex = theSpriteIndex * 4 + theRow;
 
                 // The index is column * 4 + row, and rows run up the sheet from y = 151 down to 1.
-                itsButtonSprite[ itsIndex ] = Sprite.Create( itsBaseTexture, new Rect( 801 + itsSpriteIndex * 50, 151 - itsTargetIndex * 50, 48, 48 ), itsPivot2, itsPixelsPerUnit, 0, itsSpriteMeshType );
+                itsButtonSprite[ theIndex ] = Sprite.Create( itsBaseTexture, new Rect( 801 + theSpriteIndex * 50, 151 - theRow * 50, 48, 48 ), thePivot, thePixelsPerUnit, 0, theSpriteMeshType );
             }
         }
 

@@ -65,40 +65,40 @@ public class MouseTracker : MonoBehaviour {
         //==============================
         // GetLocalMousePosition
         //==============================
-        Vector3     itsMousePosition = itsTransform.InverseTransformPoint( itsCamera.ScreenToWorldPoint( Input.mousePosition ) );
+        Vector3     theMousePosition = itsTransform.InverseTransformPoint( itsCamera.ScreenToWorldPoint( Input.mousePosition ) );
 
         //==============================
         // Setup
         //==============================
-        itsSubGuidePosition.x = itsMousePosition.x - 0.0078125f;
-        itsSubGuidePosition.y = itsMousePosition.y - 0.0078125f;
+        itsSubGuidePosition.x = theMousePosition.x - 0.0078125f;
+        itsSubGuidePosition.y = theMousePosition.y - 0.0078125f;
 
         itsSubGuide.localPosition = itsSubGuidePosition;
 
         //==============================
         // calc angle
         //==============================
-        float       itsAngle;
+        float       theAngle;
 
         // The cursor must be left of x = -0.5 and above y = -2.6; -100 marks an invalid aim.
         // Staying clear of x near 0 also keeps the division below safe.
-        if ( -0.5f < itsMousePosition.x || itsMousePosition.y < -2.6f ) {
+        if ( -0.5f < theMousePosition.x || theMousePosition.y < -2.6f ) {
 
-            itsAngle = -100f;
+            theAngle = -100f;
         }
         else {
 
-            itsAngle = Mathf.Atan( -1f * itsMousePosition.y / itsMousePosition.x ) * itsRad2Deg;
+            theAngle = Mathf.Atan( -1f * theMousePosition.y / theMousePosition.x ) * itsRad2Deg;
 
             // Angles within 5 degrees beyond the allowed range are clamped to -30..60 instead of
             // being rejected.
-            if ( -35f < itsAngle && itsAngle < 65f ) {
+            if ( -35f < theAngle && theAngle < 65f ) {
 
-                itsAngle = Mathf.Clamp( itsAngle, -30f, 60f );
+                theAngle = Mathf.Clamp( theAngle, -30f, 60f );
             }
             else {
 
-                itsAngle = -100f;
+                theAngle = -100f;
             }
         }
         
@@ -107,7 +107,7 @@ public class MouseTracker : MonoBehaviour {
             //==============================
             // invalid check
             //==============================
-            if ( itsAngle < -50f ) {
+            if ( theAngle < -50f ) {
 
                 itsReceiver.SetTargetType( 2 );
                 
@@ -116,17 +116,17 @@ public class MouseTracker : MonoBehaviour {
 
             // While aiming, the angle is sent every frame, including -100 on the frame aiming
             // stops.
-            itsAngleSignal( itsAngle );
+            itsAngleSignal( theAngle );
         }
         else {
 
-            if ( -50f < itsAngle ) {
+            if ( -50f < theAngle ) {
 
                 itsReceiver.SetTargetType( itsActiveFlag ? 1 : 2 );
 
                 itsAimFlag = true;
 
-                itsAngleSignal( itsAngle );
+                itsAngleSignal( theAngle );
             }
         }
 

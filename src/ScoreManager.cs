@@ -43,13 +43,13 @@ public class ScoreManager : MonoBehaviour {
         //==============================
         // LoadUserData
         //==============================
-        byte[]      itsData = itsUserDataManager.ReadBytes();
+        byte[]      theData = itsUserDataManager.ReadBytes();
         
         // Read
-        if ( itsData != null ) {
+        if ( theData != null ) {
 
             // The record is stored as 16 bits, so a score above 65535 does not fit.
-            itsRecord = BitArrayUtil.GetInt( itsData, 0, 16 );
+            itsRecord = BitArrayUtil.GetInt( theData, 0, 16 );
         }
         else {
 
@@ -106,16 +106,16 @@ public class ScoreManager : MonoBehaviour {
 
         if ( itsRecord < itsScore ) {
 
-            byte[]      itsData = new byte[ 2 ];
+            byte[]      theData = new byte[ 2 ];
 
             itsRecord = itsScore;
 
             itsRecordDisplay.SetValue( itsRecord );
             
             // Write
-            BitArrayUtil.SetInt( itsData, 0, 16, itsRecord );
+            BitArrayUtil.SetInt( theData, 0, 16, itsRecord );
 
-            itsUserDataManager.WriteBytes( itsData );
+            itsUserDataManager.WriteBytes( theData );
         }
     }
 
