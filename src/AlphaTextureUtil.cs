@@ -14,7 +14,7 @@ public class AlphaTextureUtil {
         Texture2D theWhiteTexture = new Texture2D(theAlphaTexture.width, theAlphaTexture.height, TextureFormat.RGBA32, false);
         Color32[] thePixels = theAlphaTexture.GetPixels32();
         int theLength = thePixels.Length;
-        Color32 theColor = new Color32((byte)255, (byte)255, (byte)255, (byte)255);
+        Color32 theColor = new Color32(255, 255, 255, 255);
 
         for (int i = 0; i < theLength; i++) {
 

@@ -148,7 +148,7 @@ public class ArcherController : MonoBehaviour
 	}
 	private void SetAngle(float theAngle)
 	{
-		if (2 <= (int)itsArcherPhase)
+		if (enumArcherPhase.WAIT <= itsArcherPhase)
 		{
 			itsAngle = theAngle;
 			itsGuideAim.localEulerAngles = new Vector3(0f, 0f, 0f - itsAngle);
@@ -167,7 +167,7 @@ public class ArcherController : MonoBehaviour
 			{
 				itsSpriteIndex = theSpriteIndex;
 				itsRenderer.sprite = itsSprite[itsSpriteIndex];
-				if (3 <= (int)itsArcherPhase)
+				if (enumArcherPhase.POST <= itsArcherPhase)
 				{
 					if (itsArcherPhase == enumArcherPhase.SHOOT)
 					{

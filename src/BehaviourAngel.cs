@@ -50,7 +50,7 @@ public class BehaviourAngel : MonoBehaviour
 	{
 		// Only takes effect once a turn has started; while descending or paused, the request waits
 		// for the figure to climb back up.
-		if (2 <= (int)itsPhase)
+		if (enumAngelPhase.STAY <= itsPhase)
 		{
 			itsGoawayFlag = true;
 			if (itsPhase == enumAngelPhase.STAY)

@@ -52,7 +52,7 @@ public class BehaviourBarbarian : MonoBehaviour
 
 	private void GoAway()
 	{
-		if (1 < (int)itsPhase)
+		if (enumBarbarianPhase.STANDBY < itsPhase)
 		{
 			itsGoawayFlag = true;
 		}
@@ -82,7 +82,7 @@ public class BehaviourBarbarian : MonoBehaviour
 				StartCoroutine("GoAwaySequence");
 			}
 		}
-		else if ((double)itsTransform.localPosition.x > -19.0)
+		else if (-19f < itsTransform.localPosition.x)
 		{
 			itsMotor.StartMove(2, 1.5f, 0.5f);
 		}

@@ -40,8 +40,8 @@ public class BehaviourGirl : MonoBehaviour
 
     private void GoAway()
     {
-        // Only GOOUT and RETURN, values 2 and 3 in the enum, accept GoAway.
-        if (1 < (int)itsPhase) itsGoawayFlag = true;
+        // Only GOOUT and RETURN, the phases after STANDBY, accept GoAway.
+        if (enumGirlPhase.STANDBY < itsPhase) itsGoawayFlag = true;
     }
 
     private void MoveStep()
