@@ -24,7 +24,7 @@ public class BehaviourBird : MonoBehaviour
         itsMotor = GetComponent<GameTargetMotor>();
         // Registers the hit callbacks with the motor; the motor calls them, so this must run
         // before any turn starts.
-        itsMotor.Setup(7, new System.Action(StartTurn), new System.Action(GoAway), new System.Action(MoveStep), new System.Action<float>(ArrowHit));
+        itsMotor.Setup(7, StartTurn, GoAway, MoveStep, ArrowHit);
         itsPhase = enumBirdPhase.STANDBY;
     }
 

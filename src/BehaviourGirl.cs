@@ -25,7 +25,7 @@ public class BehaviourGirl : MonoBehaviour
     {
         itsTransform = transform;
         itsMotor = GetComponent<GameTargetMotor>();
-        itsMotor.Setup(2, new System.Action(StartTurn), new System.Action(GoAway), new System.Action(MoveStep), new System.Action<float>(ArrowHit));
+        itsMotor.Setup(2, StartTurn, GoAway, MoveStep, ArrowHit);
         itsPhase = enumGirlPhase.STANDBY;
     }
 

@@ -21,7 +21,7 @@ public class BehaviourGizmo : MonoBehaviour
         itsTransform = transform;
         itsRenderer = GetComponent<SpriteRenderer>();
         itsMotor = GetComponent<GameTargetMotor>();
-        itsMotor.Setup(6, new System.Action(StartTurn), new System.Action(GoAway), new System.Action(MoveStep), new System.Action<float>(ArrowHit));
+        itsMotor.Setup(6, StartTurn, GoAway, MoveStep, ArrowHit);
         itsPhase = enumGizmoPhase.STANDBY;
     }
 

@@ -23,7 +23,7 @@ public class BehaviourMan : MonoBehaviour
     {
         itsTransform = transform;
         itsMotor = GetComponent<GameTargetMotor>();
-        itsMotor.Setup(3, new System.Action(StartTurn), new System.Action(GoAway), new System.Action(MoveStep), new System.Action<float>(ArrowHit));
+        itsMotor.Setup(3, StartTurn, GoAway, MoveStep, ArrowHit);
         itsPhase = enumManPhase.STANDBY;
     }
 

@@ -18,7 +18,7 @@ public class BehaviourShip : MonoBehaviour
     {
         itsTransform = transform;
         itsMotor = GetComponent<GameTargetMotor>();
-        itsMotor.Setup(9, new System.Action(StartTurn), new System.Action(GoAway), new System.Action(MoveStep), new System.Action<float>(ArrowHit));
+        itsMotor.Setup(9, StartTurn, GoAway, MoveStep, ArrowHit);
         itsPhase = enumShipPhase.STANDBY;
     }
 
