@@ -151,17 +151,17 @@ public class ArcherController : MonoBehaviour
 		if (enumArcherPhase.WAIT <= itsArcherPhase)
 		{
 			itsAngle = theAngle;
-			itsGuideAim.localEulerAngles = new Vector3(0f, 0f, 0f - itsAngle);
+			itsGuideAim.localEulerAngles = new Vector3(0f, 0f, -itsAngle);
 			int theSpriteIndex;
 			// Aim bands: below -50 gives sprite 0, up to 7.5 gives 1, up to 27.5 gives 2, above
 			// gives 3.
 			if (itsAngle < 7.5f)
 			{
-				theSpriteIndex = ((!(itsAngle < -50f)) ? 1 : 0);
+				theSpriteIndex = (itsAngle < -50f) ? 0 : 1;
 			}
 			else
 			{
-				theSpriteIndex = ((!(itsAngle < 27.5f)) ? 3 : 2);
+				theSpriteIndex = (itsAngle < 27.5f) ? 2 : 3;
 			}
 			if (theSpriteIndex != itsSpriteIndex)
 			{

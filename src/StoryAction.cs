@@ -38,9 +38,6 @@ public class StoryAction : MonoBehaviour
         Color theColor = itsRenderer.color;
         float theAlpha = theColor.a;
 
-        theColor = itsRenderer.color;
-        theAlpha = theColor.a;
-
         yield return new WaitForSeconds(0.5f);
 
         // The rect assumes the alpha texture is at least 1024x256.
