@@ -4,12 +4,12 @@ using System.Collections;
 
 //============================================================
 //============================================================
+/// <summary>
+/// Volume slider that plays a looping test sound while dragging and eases the actual volume
+/// toward the slider value.
+/// </summary>
 public class AudioVolumeSettingSd : MonoBehaviour
 {
-    /// <summary>
-    /// Volume slider that plays a looping test sound while dragging and eases the actual volume
-    /// toward the slider value.
-    /// </summary>
     [SerializeField] private Slider itsAudioVolumeSlider;
     [SerializeField] private bool isSelfAvail;
 

@@ -6,11 +6,11 @@ using UnityEngine.UI;
 //============================================================
 //  フェーダー
 //============================================================
+/// <summary>
+/// Scene-wide full-screen fader held in static state; the phase decides which fade request is
+/// accepted.
+/// </summary>
 public class GlobalFader : MonoBehaviour {
-    /// <summary>
-    /// Scene-wide full-screen fader held in static state; the phase decides which fade request is
-    /// accepted.
-    /// </summary>
     [SerializeField] private float itsDelayTime;
 
     private Image itsImage;
