@@ -9,7 +9,7 @@ public class MouseTracker : MonoBehaviour {
     /// <summary>
     /// Degrees per radian.
     /// </summary>
-    private readonly float      itsRad2Deg = 57.29578f;
+    private readonly float      itsRad2Deg = Mathf.Rad2Deg;
 
     [SerializeField]
     private Camera              itsCamera;
